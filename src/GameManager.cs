@@ -568,7 +568,7 @@ public class GameManager : MonoBehaviour
         // that status can also be revoked.
         for(int i = 0; i < balloonimals.Length; i++)
         {
-            if(balloonimals[i].aquireMethod == BalloonimalDescriptor.AquireMethods.RecordBreak)
+            if(balloonimals[i].aquireMethod == BalloonimalDescriptor.AquireMethods.Score)
             {
                 if(balloonimals[i].price<=currentRecord)
                 {

@@ -237,6 +237,9 @@ public class ShopController : MonoBehaviour {
     /// Callback for the ad-removal purchase; it unlocks every NoAds character.
     /// </summary>
     public void IAPBuyed() {
+        if (gm == null) {
+            gm = GameManager.instance;
+        }
         for (int i = 0; i < gm.balloonimals.Length; i++) {
             if (gm.balloonimals[i].aquireMethod == BalloonimalDescriptor.AquireMethods.NoAds) {
                 gm.balloonimals[i].acquired = true;

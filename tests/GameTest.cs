@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test gets its own PlayerPrefs folder and reads what the phone printed.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    protected Phone phone;
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable(Application.dataPathVariable, dataPath);
+        Console.SetOut(output);
+        Host.Reset();
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        if (Directory.Exists(dataPath))
+        {
+            Directory.Delete(dataPath, true);
+        }
+    }
+
+    protected string Printed { get { return output.ToString(); } }
+
+    protected void Do(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            phone.Command(command);
+        }
+    }
+
+    /// <summary>
+    /// Starts the phone on the main menu, the policy agreed and the intro skipped.
+    /// </summary>
+    protected GameManager Menu()
+    {
+        PlayerPrefs.SetInt("PolicyAgree", 1);
+        PlayerPrefs.Save();
+        phone = new Phone();
+        Do("click Skip", "wait 0.1");
+        return GameManager.instance;
+    }
+
+    /// <summary>
+    /// Quits and starts the phone again on the same PlayerPrefs folder.
+    /// </summary>
+    protected GameManager Relaunch()
+    {
+        Do("quit");
+        return Menu();
+    }
+}
