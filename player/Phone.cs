@@ -118,7 +118,8 @@ public class Phone
     }
 
     /// <summary>
-    /// Pointer down and up on the button, then its click if it is still active and interactable.
+    /// Pointer down and up on the button, then its click if it is still active and interactable;
+    /// the tap takes one frame.
     /// </summary>
     public void Click(string name)
     {
@@ -145,6 +146,7 @@ public class Phone
         {
             Console.WriteLine("button " + name + " is inert");
         }
+        Host.Frame();
     }
 
     public void Show()

@@ -411,7 +411,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = f.IsPublic || engineType || f.IsDefined(typeof(SerializeField), false);
-                    if (serialized && !f.IsNotSerialized && !f.IsInitOnly)
+                    if (serialized && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly)
                     {
                         f.SetValue(target, Remap(f.GetValue(source), map));
                     }
