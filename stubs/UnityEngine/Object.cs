@@ -218,7 +218,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Depth first through this object and its children, active objects only.
+        /// Depth first through this object and its children.
         /// </summary>
         public T[] GetComponentsInChildren<T>()
         {
@@ -229,10 +229,6 @@ namespace UnityEngine
 
         static void Collect<T>(Transform t, List<T> result)
         {
-            if (!t.gameObject.activeInHierarchy)
-            {
-                return;
-            }
             result.AddRange(t.gameObject.GetComponents<T>());
             foreach (Transform child in t.children)
             {
