@@ -118,10 +118,16 @@ public class Phone
     }
 
     /// <summary>
-    /// Pointer down and up on the button, then its click if it is still active and interactable;
-    /// the tap takes one frame.
+    /// A tap on the button, in the next frame: pointer down and up, then its click if it is still
+    /// active and interactable; one more frame lets the screen answer.
     /// </summary>
     public void Click(string name)
+    {
+        Host.Frame(() => Tap(name));
+        Host.Frame();
+    }
+
+    static void Tap(string name)
     {
         Button button = Find(name);
         if (button == null)
@@ -146,7 +152,6 @@ public class Phone
         {
             Console.WriteLine("button " + name + " is inert");
         }
-        Host.Frame();
     }
 
     public void Show()

@@ -116,10 +116,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: Start where due, the fixed steps with physics, Update, coroutines, Invokes,
-        /// then the frame's destroys and scene loads.
+        /// One frame: Start where due, the fixed steps with physics, the host's input events,
+        /// Update, coroutines, Invokes, then the frame's destroys and scene loads.
         /// </summary>
-        public static void Frame()
+        public static void Frame(Action events = null)
         {
             frameCount++;
             foreach (Component c in liveComponents.ToArray())
@@ -144,6 +144,10 @@ namespace UnityEngine
             Time.deltaTime = delta;
             scaledTime += delta;
             unscaledTime += frameTime;
+            if (events != null)
+            {
+                events();
+            }
             SendToStarted("Update");
             foreach (Component c in liveComponents.ToArray())
             {
