@@ -54,6 +54,25 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// From the menu: Play, the cut scene, then a finger under the balloon until the fan runs dry.
+    /// </summary>
+    protected GameManager Fly()
+    {
+        GameManager gm = Menu();
+        Do("click Play", "wait 2.5", "press 540 700", "wait 0.5", "move 540 960", "wait 4.5", "release");
+        return gm;
+    }
+
+    protected void WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 600 && !done(); i++)
+        {
+            Do("wait 0.05");
+        }
+        Assert.True(done());
+    }
+
+    /// <summary>
     /// Quits and starts the phone again on the same PlayerPrefs folder.
     /// </summary>
     protected GameManager Relaunch()

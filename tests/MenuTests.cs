@@ -98,8 +98,9 @@ public class MenuTests : GameTest
     public void NoAdsPurchaseIsRefusedUnpaidAndUnlocksOnceTheStoreSells()
     {
         GameManager gm = Menu();
-        Do("click BuyNoAds");
+        Do("click BuyNoAds", "click RestorePurchases");
         Assert.Contains("store: purchase of no_ads failed: unpaid", Printed);
+        Assert.Contains("store: restore found nothing", Printed);
         Assert.True(Phone.Find("BuyNoAds").interactable);
         Do("click Shop", "click Previous");
         Assert.Equal("buy no ads", Action);
