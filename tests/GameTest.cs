@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -30,6 +31,10 @@ public abstract class GameTest : IDisposable
             Directory.Delete(dataPath, true);
         }
     }
+
+    protected static FanController Fan { get { return Object.FindObjectOfType<FanController>(); } }
+
+    protected static MainCharacterController Character { get { return Object.FindObjectOfType<MainCharacterController>(); } }
 
     protected string Printed { get { return output.ToString(); } }
 

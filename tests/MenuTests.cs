@@ -98,23 +98,22 @@ public class MenuTests : GameTest
     public void NoAdsPurchaseIsRefusedUnpaidAndUnlocksOnceTheStoreSells()
     {
         GameManager gm = Menu();
-        Do("click BuyNoAds", "click RestorePurchases");
+        Do("click Shop", "click Previous", "click Action", "click CloseShop", "click RestorePurchases");
         Assert.Contains("store: purchase of no_ads failed: unpaid", Printed);
         Assert.Contains("store: restore found nothing", Printed);
         Assert.True(Phone.Find("BuyNoAds").interactable);
-        Do("click Shop", "click Previous");
-        Assert.Equal("buy no ads", Action);
+        Assert.False(gm.balloonimals[3].acquired);
 
+        gm = Relaunch();
         Store.SellForTests();
-        Do("click Action");
+        Do("click BuyNoAds");
         Assert.Contains("store: no_ads purchased", Printed);
-        Assert.Equal("select", Action);
-        Do("click CloseShop");
         Assert.False(Phone.Find("BuyNoAds").interactable);
         Assert.False(Phone.Find("RestorePurchases").interactable);
+        Assert.True(gm.balloonimals[3].acquired);
 
         Relaunch();
-        Assert.Equal(1, Printed.Split("ad: banner").Length - 1);
+        Assert.Equal(2, Printed.Split("ad: banner").Length - 1);
     }
 
     [Fact]

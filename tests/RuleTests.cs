@@ -7,9 +7,6 @@ using Object = UnityEngine.Object;
 
 public class RuleTests : GameTest
 {
-    static FanController Fan { get { return Object.FindObjectOfType<FanController>(); } }
-    static MainCharacterController Character { get { return Object.FindObjectOfType<MainCharacterController>(); } }
-
     static void StampMinutesAgo(double minutes)
     {
         PlayerPrefs.SetString("OfflineTimeStamp", DateTime.UtcNow.AddMinutes(-minutes).Ticks.ToString());
@@ -97,13 +94,18 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void ALowDeathGoesStraightToThePayoutAndTheCountdownRefuses()
+    public void LowDeathsGoStraightToThePayoutAndTheCountdownRefuses()
     {
         GameManager gm = Menu();
-        Do("click Play", "wait 2.5");
-        WaitFor(() => gm.takeScoresPanel.activeSelf);
+        for (int run = 0; run < 3; run++)
+        {
+            Assert.DoesNotContain("ad: video watched", Printed);
+            Do("click Play", "wait 2.5");
+            WaitFor(() => gm.takeScoresPanel.activeSelf);
+            Do("click Take", "wait 3");
+        }
         Assert.DoesNotContain("log: GameOver", Printed);
-        Do("click Take", "wait 3");
+        Assert.Contains("ad: video watched", Printed);
 
         Fly();
         gm = GameManager.instance;

@@ -7,9 +7,6 @@ using Object = UnityEngine.Object;
 
 public class RunTests : GameTest
 {
-    static FanController Fan { get { return Object.FindObjectOfType<FanController>(); } }
-    static MainCharacterController Character { get { return Object.FindObjectOfType<MainCharacterController>(); } }
-
     [Fact]
     public void PlayRunsTheCutSceneThenStartsTheRun()
     {
