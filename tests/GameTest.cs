@@ -68,6 +68,17 @@ public abstract class GameTest : IDisposable
         return gm;
     }
 
+    /// <summary>
+    /// A flight, its fall, and Cancel on the continue screen: the payout panel opens.
+    /// </summary>
+    protected GameManager FlyAndRefuse()
+    {
+        GameManager gm = Fly();
+        WaitFor(() => Phone.Find("Cancel") != null);
+        Do("click Cancel");
+        return gm;
+    }
+
     protected void WaitFor(Func<bool> done)
     {
         for (int i = 0; i < 600 && !done(); i++)

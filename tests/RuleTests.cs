@@ -120,9 +120,7 @@ public class RuleTests : GameTest
     [Fact]
     public void PayoutDoublesByAdIgnoresASecondTapAndSkipsAnEmptyPanel()
     {
-        GameManager gm = Fly();
-        WaitFor(() => Phone.Find("Cancel") != null);
-        Do("click Cancel");
+        GameManager gm = FlyAndRefuse();
         int earned = 10 * (int)gm.currentScore;
         Do("click X2", "click Take", "wait 3");
         Assert.Equal(2 * earned, gm.balance);

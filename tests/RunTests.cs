@@ -121,9 +121,7 @@ public class RunTests : GameTest
     [Fact]
     public void PayoutPaysTenCoinsAWholeHeightAndKeepsTheRecord()
     {
-        GameManager gm = Fly();
-        WaitFor(() => Phone.Find("Cancel") != null);
-        Do("click Cancel");
+        GameManager gm = FlyAndRefuse();
         int earned = 10 * (int)gm.currentScore;
         Assert.Equal(earned.ToString(), gm.earnedScores.text);
 
@@ -141,9 +139,8 @@ public class RunTests : GameTest
     public void ReachedLevelRevealsTheNewestBalloonimalBackOnTheMenu()
     {
         PlayerPrefs.SetInt("record", 100);
-        GameManager gm = Fly();
-        WaitFor(() => Phone.Find("Cancel") != null);
-        Do("click Cancel", "click Take", "wait 3");
+        GameManager gm = FlyAndRefuse();
+        Do("click Take", "wait 3");
         Image image = Object.FindObjectsOfType<Image>().First(i => i.name == "NewBalloonimalImage");
         Assert.Equal(gm.balloonimals[1].frameset.frames[0], image.sprite);
 
