@@ -402,7 +402,7 @@ namespace UnityEngine
             }
             foreach (Transform child in source.transform.children)
             {
-                ((GameObject)CopyTree(child.gameObject, map)).transform.Attach(copy.transform);
+                CopyTree(child.gameObject, map).transform.Attach(copy.transform);
             }
             return copy;
         }

@@ -103,7 +103,7 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-        static Quaternion Axis(Vector3 axis, float degrees)
+        internal static Quaternion Axis(Vector3 axis, float degrees)
         {
             float h = degrees * Mathf.Deg2Rad / 2;
             float s = (float)Math.Sin(h);

@@ -98,9 +98,7 @@ namespace UnityEngine
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
-            float h = angle * Mathf.Deg2Rad / 2;
-            axis = axis.normalized * (float)Math.Sin(h);
-            Quaternion q = new Quaternion(axis.x, axis.y, axis.z, (float)Math.Cos(h));
+            Quaternion q = Quaternion.Axis(axis.normalized, angle);
             position = point + q * (position - point);
             rotation = q * rotation;
         }
