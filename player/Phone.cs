@@ -169,6 +169,14 @@ public class Phone
         {
             Console.WriteLine("button " + button.name + (button.interactable ? "" : " (inert)"));
         }
+        foreach (Image image in Object.FindObjectsOfType<Image>())
+        {
+            Picture(image.name, image.sprite);
+        }
+        foreach (SpriteRenderer renderer in Object.FindObjectsOfType<SpriteRenderer>())
+        {
+            Picture(renderer.name, renderer.sprite);
+        }
         MainCharacterController character = Object.FindObjectOfType<MainCharacterController>();
         if (character != null)
         {
@@ -186,6 +194,14 @@ public class Phone
         if (GameManager.instance != null)
         {
             Console.WriteLine("balance: " + GameManager.instance.balance);
+        }
+    }
+
+    static void Picture(string name, Sprite sprite)
+    {
+        if (sprite != null)
+        {
+            Console.WriteLine("picture " + name + ": " + sprite.name);
         }
     }
 

@@ -38,6 +38,16 @@ public abstract class GameTest : IDisposable
 
     protected string Printed { get { return output.ToString(); } }
 
+    /// <summary>
+    /// What a `show` prints now.
+    /// </summary>
+    protected string Show()
+    {
+        int start = Printed.Length;
+        Do("show");
+        return Printed.Substring(start);
+    }
+
     protected void Do(params string[] commands)
     {
         foreach (string command in commands)

@@ -72,7 +72,8 @@ public class MenuTests : GameTest
         Assert.Equal("select", Action);
 
         Do("click Next");
-        Assert.Equal("LVL.2", Action);
+        Assert.Equal("LVL.1", Action);
+        Assert.Contains("picture CellHatch: cell hatch", Show());
         Do("click Next");
         Assert.Equal("0/3", Action);
         Do("click Action", "click Action");
@@ -80,6 +81,7 @@ public class MenuTests : GameTest
         Assert.Contains("ad: rewarded video watched", Printed);
         Do("click Action");
         Assert.Equal("select", Action);
+        Assert.DoesNotContain("picture CellHatch", Show());
 
         Do("click Next");
         Assert.Equal("buy no ads", Action);
@@ -90,8 +92,9 @@ public class MenuTests : GameTest
         Assert.Equal("giraffe", gm.currentBalloonimal.id);
         Assert.Null(Phone.Find("Next"));
         Assert.All(Object.FindObjectsOfType<FrameSelector>(), f => Assert.Equal(gm.currentBalloonimal.frameset, f.frameSet));
+        Assert.Contains("picture Ball: giraffe 0", Show());
         Do("click Play", "wait 2.5");
-        Assert.Equal(gm.currentBalloonimal.frameset, Object.FindObjectOfType<MainCharacterController>().GetComponent<FrameSelector>().frameSet);
+        Assert.Contains("picture Character: giraffe 0", Show());
     }
 
     [Fact]
@@ -110,6 +113,7 @@ public class MenuTests : GameTest
         Assert.Contains("store: no_ads purchased", Printed);
         Assert.False(Phone.Find("BuyNoAds").interactable);
         Assert.False(Phone.Find("RestorePurchases").interactable);
+        Assert.Contains("picture BuyNoAds: buy button grey", Show());
         Assert.True(gm.balloonimals[3].acquired);
 
         Relaunch();

@@ -138,14 +138,13 @@ public class RunTests : GameTest
     [Fact]
     public void ReachedLevelRevealsTheNewestBalloonimalBackOnTheMenu()
     {
-        PlayerPrefs.SetInt("record", 100);
         GameManager gm = FlyAndRefuse();
         Do("click Take", "wait 3");
-        Image image = Object.FindObjectsOfType<Image>().First(i => i.name == "NewBalloonimalImage");
-        Assert.Equal(gm.balloonimals[1].frameset.frames[0], image.sprite);
+        Assert.Contains("picture NewBalloonimalImage: cat 0", Show());
 
         Do("click SelectNew");
         Assert.Equal("cat", gm.currentBalloonimal.id);
+        Assert.Contains("picture Ball: cat 0", Show());
         Assert.False(gm.newBalloonimalMenu.activeSelf);
     }
 
