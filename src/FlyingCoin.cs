@@ -54,7 +54,7 @@ public class FlyingCoin : MonoBehaviour {
             if (ds > dist)
                 Destroy(gameObject);
             // The sideways wobble is scaled by ts, so it fades to nothing at the target.
-            transform.position += offset * Time.unscaledDeltaTime + cross * amp * Mathf.Sin(w * length) * ts * sign;
+            transform.position += (offset + cross * amp * Mathf.Sin(w * length) * ts * sign) * Time.unscaledDeltaTime;
         }
     }
 }

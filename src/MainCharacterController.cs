@@ -89,7 +89,8 @@ public class MainCharacterController : MonoBehaviour {
         }
         // Tilt is proportional to horizontal speed, capped at ±15 degrees: for example, a velocity
         // x of 2 gives -10.
-        targetRotation = -5 * Mathf.Clamp (rb.velocity.x, -3, 3);
+        if (rb.simulated)
+            targetRotation = -5 * Mathf.Clamp (rb.velocity.x, -3, 3);
     }
 
     private void FixedUpdate()

@@ -70,5 +70,6 @@ public class ObjectController : MonoBehaviour {
         rbody.velocity = initialLinearVelocity;
         rbody.angularVelocity = initialAngularVelocity;
         simStarted = true;
+        wiggle = false;
     }
 }

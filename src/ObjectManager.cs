@@ -66,6 +66,7 @@ public class ObjectManager : MonoBehaviour
         }
         generatedObjects.Clear();
         lastSpawnHeight = 2;
+        density = 0.01f;
         SpawnObjects(10, density);
     }
 

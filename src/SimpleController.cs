@@ -23,6 +23,7 @@ public class SimpleController : MonoBehaviour {
 		wpos = new Vector3();
 		bdy = GetComponent<Rigidbody2D>();
 		mytr = transform;
+		diff = transform.position - cam.transform.position;
 	}
 	
 	// Update is called once per frame

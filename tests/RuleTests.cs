@@ -46,6 +46,8 @@ public class RuleTests : GameTest
         PlayerPrefs.SetInt("CurrentLevel", 5);
         Do("quit");
         gm = Menu();
+        Func<int> debris = () => Object.FindObjectsOfType<ObjectController>().Count(o => o.GetComponent<DistanceDestroyer>() != null);
+        int firstBand = debris();
         Do("click Play", "wait 2.5");
         Character.transform.position = new Vector3(0, 500, 0);
         Do("wait 0.1");
@@ -60,6 +62,7 @@ public class RuleTests : GameTest
         Do("click Cancel", "click Take", "wait 3");
         Assert.Equal(GameManager.States.MainMenu, gm.currentState);
         Assert.True(gm.newBalloonimalMenu.activeSelf);
+        Assert.Equal(firstBand, debris());
 
         Do("click CloseNew", "click Play", "wait 2.5");
         Character.transform.position = new Vector3(0, 700, 0);

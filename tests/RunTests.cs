@@ -52,6 +52,10 @@ public class RunTests : GameTest
         Assert.Contains(Object.FindObjectsOfType<LevelController>(), l => l.topEdge.position.y > gm.currentScore + 5);
         float below = gm.transform.position.y - gm.destroyDistance - 1;
         Assert.DoesNotContain(Object.FindObjectsOfType<DistanceDestroyer>(), d => d.transform.position.y < below);
+        ObjectActivator activator = Object.FindObjectsOfType<ObjectActivator>().First(a => !a.objects[0].simStarted);
+        activator.transform.position = gm.transform.position;
+        Do("wait 0.1");
+        Assert.Equal(activator.objects[0].initialLinearVelocity, activator.objects[0].GetComponent<Rigidbody2D>().velocity);
 
         Do("release");
         WaitFor(() => Character.transform.position.y < Camera.main.transform.position.y - 2);
@@ -127,6 +131,7 @@ public class RunTests : GameTest
 
         Do("click Take", "wait 0.5");
         Assert.True(Object.FindObjectsOfType<FlyingCoin>().Length > 0);
+        Assert.All(Object.FindObjectsOfType<FlyingCoin>(), c => Assert.True(Mathf.Abs(c.transform.position.x - c.target.position.x) < 0.5f));
         Do("wait 2.5");
         Assert.Equal(earned, gm.balance);
         Assert.False(gm.takeScoresPanel.activeSelf);
