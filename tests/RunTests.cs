@@ -130,8 +130,9 @@ public class RunTests : GameTest
         Assert.Equal(earned.ToString(), gm.earnedScores.text);
 
         Do("click Take", "wait 0.5");
-        Assert.True(Object.FindObjectsOfType<FlyingCoin>().Length > 0);
-        Assert.All(Object.FindObjectsOfType<FlyingCoin>(), c => Assert.True(Mathf.Abs(c.transform.position.x - c.target.position.x) < 0.5f));
+        FlyingCoin[] coins = Object.FindObjectsOfType<FlyingCoin>();
+        Assert.NotEmpty(coins);
+        Assert.All(coins, c => Assert.True(Mathf.Abs(c.transform.position.x - c.target.position.x) < 0.5f));
         Do("wait 2.5");
         Assert.Equal(earned, gm.balance);
         Assert.False(gm.takeScoresPanel.activeSelf);
