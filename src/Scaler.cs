@@ -27,9 +27,9 @@ public class Scaler : MonoBehaviour {
         float camRealAspect = (float)Screen.width / Screen.height;
         // The canvas width matches the camera's visible width in world units: orthographicSize 5
         // on a 16:9 screen gives about 17.8.
-        float canvasY = 2 * prevSize * camRealAspect;
-        float canvasX = canvasY / aspect;
-        canvas.sizeDelta = new Vector2 (canvasY, canvasX);
+        float canvasWidth = 2 * prevSize * camRealAspect;
+        float canvasHeight = canvasWidth / aspect;
+        canvas.sizeDelta = new Vector2 (canvasWidth, canvasHeight);
     }
 
     // Update is called once per frame
