@@ -7,12 +7,12 @@ using UnityEngine;
 public class ObjectActivator : MonoBehaviour {
     public ObjectController[] objects;
 
-    GameManager gc;
+    GameManager gm;
 
     bool once;
 	// Use this for initialization
 	void Start () {
-        gc = GameManager.instance;
+        gm = GameManager.instance;
         once = false;
 	}
 	
@@ -21,7 +21,7 @@ public class ObjectActivator : MonoBehaviour {
         if (once) {
             return;
         }
-        if (transform.position.y <= gc.transform.position.y) {
+        if (transform.position.y <= gm.transform.position.y) {
             for (int i = 0, l = objects.Length; i !=l; i++) {
                 // Objects already set moving by a collision are skipped, so their current motion
                 // is not overwritten.
