@@ -1083,14 +1083,14 @@ public class GameManager : MonoBehaviour
 
             for (int i = 0; i < 1; i++)
             {
-                FlyingCoin tck = Instantiate(flyingCoin2);
+                FlyingCoin coin = Instantiate(flyingCoin2);
 
-                tck.gameObject.SetActive(true);
-                tck.transform.SetParent(flyingCoin2.transform.parent);
-                tck.transform.localScale = Vector3.one;
-                tck.transform.position = flyingCoin2.transform.position;
+                coin.gameObject.SetActive(true);
+                coin.transform.SetParent(flyingCoin2.transform.parent);
+                coin.transform.localScale = Vector3.one;
+                coin.transform.position = flyingCoin2.transform.position;
 
-                lastGenerated = tck.gameObject;
+                lastGenerated = coin.gameObject;
             }
 
             yield return null;
@@ -1218,14 +1218,14 @@ public class GameManager : MonoBehaviour
             
             for (int i = 0; i < 1; i++)
             {
-                FlyingCoin tck = Instantiate(flyingCoin);
+                FlyingCoin coin = Instantiate(flyingCoin);
 
-                tck.gameObject.SetActive(true);
-                tck.transform.SetParent(flyingCoin.transform.parent);
-                tck.transform.localScale = Vector3.one;
-                tck.transform.position = flyingCoin.transform.position;
+                coin.gameObject.SetActive(true);
+                coin.transform.SetParent(flyingCoin.transform.parent);
+                coin.transform.localScale = Vector3.one;
+                coin.transform.position = flyingCoin.transform.position;
 
-                lastGenerated = tck.gameObject;
+                lastGenerated = coin.gameObject;
             }
             
 
