@@ -431,22 +431,18 @@ public class GameManager : MonoBehaviour
         btnShop.GetComponent<Button>().interactable = false;
         btnTutor.GetComponent<Button>().interactable = false;
 
-        Vector2 pos1 = btnShopInitialPos;
         Vector2 hidedPos1 = btnShopInitialPos;
         hidedPos1.y = 0;
 
-        Vector2 pos2 = btnTutorInintialPos;
         Vector2 hidedPos2 = btnTutorInintialPos;
         hidedPos2.y = 0;
         
         float t = 0;
         while (t < 1)
         {
-            pos1 = Vector2.Lerp(btnShopInitialPos, hidedPos1, t);
-            btnShop.anchoredPosition = pos1;
+            btnShop.anchoredPosition = Vector2.Lerp(btnShopInitialPos, hidedPos1, t);
 
-            pos2 = Vector2.Lerp(btnTutorInintialPos, hidedPos2, t);
-            btnTutor.anchoredPosition = pos2;
+            btnTutor.anchoredPosition = Vector2.Lerp(btnTutorInintialPos, hidedPos2, t);
 
             t += Time.unscaledDeltaTime;
             yield return null;
@@ -694,11 +690,9 @@ public class GameManager : MonoBehaviour
     {
         graphRoot.SetActive(false);
 
-        Vector3 dp = graphRoot.transform.position;
-        deathObject.transform.position = dp;
+        deathObject.transform.position = graphRoot.transform.position;
 
-        Quaternion rot = graphRoot.transform.rotation;
-        deathObject.transform.rotation = rot;
+        deathObject.transform.rotation = graphRoot.transform.rotation;
 
         deathObject.SetActive(true);
 
