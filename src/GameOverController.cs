@@ -45,8 +45,8 @@ public class GameOverController : MonoBehaviour {
 
         circle.fillAmount = 1 - (timePassed / secondToEnd); 
 
-        // Whole seconds left, truncated from both values.
-        digitField.text = (((int)secondToEnd) - ((int)timePassed)).ToString();
+        // Whole seconds left, with the time passed truncated.
+        digitField.text = (secondToEnd - (int)timePassed).ToString();
 
         if(timePassed >= secondToEnd)
         {
