@@ -7,7 +7,7 @@ namespace Com.Google.Android.Gms.Games.Stats
         /// <summary>
         /// Stats arrive through the returned PendingResult, not directly.
         /// </summary>
-        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient apiClient, bool forceReload);
 
     }
 
