@@ -87,7 +87,7 @@ public class Phone
 
     public void Wait(float seconds)
     {
-        for (int i = 0; i < Mathf.Max(1, (int)Math.Round(seconds * 60)); i++)
+        for (int i = 0; i < Mathf.Max(1, (int)Math.Round(seconds / Host.frameTime)); i++)
         {
             Host.Frame();
         }
