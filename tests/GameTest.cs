@@ -89,6 +89,14 @@ public abstract class GameTest : IDisposable
         return gm;
     }
 
+    /// <summary>
+    /// The game last stamped its time that many minutes ago.
+    /// </summary>
+    protected static void StampMinutesAgo(double minutes)
+    {
+        PlayerPrefs.SetString("OfflineTimeStamp", DateTime.UtcNow.AddMinutes(-minutes).Ticks.ToString());
+    }
+
     protected void WaitFor(Func<bool> done)
     {
         for (int i = 0; i < 600 && !done(); i++)

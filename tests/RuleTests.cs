@@ -7,11 +7,6 @@ using Object = UnityEngine.Object;
 
 public class RuleTests : GameTest
 {
-    static void StampMinutesAgo(double minutes)
-    {
-        PlayerPrefs.SetString("OfflineTimeStamp", DateTime.UtcNow.AddMinutes(-minutes).Ticks.ToString());
-    }
-
     [Fact]
     public void UpgradeEffectsAndPricesFollowTheirLevels()
     {

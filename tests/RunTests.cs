@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -158,7 +157,7 @@ public class RunTests : GameTest
     public void OfflineTimeIsPaidAtTheHourlyRate()
     {
         PlayerPrefs.SetInt("OfflineEarningsLevel", 1);
-        PlayerPrefs.SetString("OfflineTimeStamp", DateTime.UtcNow.AddMinutes(-30).Ticks.ToString());
+        StampMinutesAgo(30);
         GameManager gm = Menu();
         Assert.True(gm.offlineEarningsMenu.activeSelf);
         Assert.Equal("50$", gm.lblOfflineEarnings.text);
